@@ -27,8 +27,8 @@ namespace ConsoleOS
         static string text_slot2;
 
         /// <summary>
-        /// Main returns on "new" in the editor, on a confirmed reboot, or after an exception is
-        /// caught; control then goes back to Kernel.Run, which shows the login.
+        /// Main returns on a confirmed reboot, or after an exception is caught; control then goes
+        /// back to Kernel.Run, which shows the login.
         /// </summary>
         internal void Main()
         {
@@ -206,13 +206,9 @@ namespace ConsoleOS
                                 Console.ForegroundColor = ConsoleColor.Green;
                                 string type = Console.ReadLine();
                                 Console.WriteLine();
-                                // "new" returns from Main entirely, which goes back to the login
-                                // screen, not to an editor.
-                                if (type == "new")
-                                {
-                                    return;
-                                }
-                                else if (type == "open")
+                                // "new" takes the same steps as "open", but does not print the
+                                // slot's old text before the cursor.
+                                if (type == "new" | type == "open")
                                 {
                                     
                                     Console.ForegroundColor = ConsoleColor.Red;
@@ -240,7 +236,7 @@ namespace ConsoleOS
                                         // The old text is only printed before the cursor. The line
                                         // typed next replaces the slot entirely, so pressing enter
                                         // alone leaves the slot empty.
-                                        Console.Write("     " + text_slot1 + " ");
+                                        Console.Write("     " + (type == "new" ? "" : text_slot1) + " ");
                                         text_slot1 = Console.ReadLine();
                                         Console.ForegroundColor = ConsoleColor.Blue;
                                         Console.WriteLine();
@@ -254,7 +250,7 @@ namespace ConsoleOS
                                         Console.WriteLine("     File loaded into memory, Press enter to save changes.");
                                         Console.WriteLine();
                                         Console.ForegroundColor = ConsoleColor.Green;
-                                        Console.Write("     " + text_slot2 + " ");
+                                        Console.Write("     " + (type == "new" ? "" : text_slot2) + " ");
                                         text_slot2 = Console.ReadLine();
                                         Console.ForegroundColor = ConsoleColor.Blue;
                                         Console.WriteLine();
@@ -274,6 +270,31 @@ namespace ConsoleOS
                             }
                             Console.WriteLine();
                         }//edit
+                        else if (command == calculator)
+                        {
+                            // Each answer is checked as soon as it is read, and a wrong one goes
+                            // back to the $ prompt.
+                            double first, second;
+                            string operation;
+                            if (double.TryParse(ask("Calculator, Type the first number"), out first)
+                                && (operation = ask("Type the operator: +, -, * or /")) is "+" or "-" or "*" or "/"
+                                && double.TryParse(ask("Type the second number"), out second))
+                            {
+                                double answer = operation == "+" ? first + second
+                                    : operation == "-" ? first - second
+                                    : operation == "*" ? first * second
+                                    : first / second;
+                                Console.WriteLine();
+                                Console.ForegroundColor = ConsoleColor.Blue;
+                                Console.WriteLine("     Answer: " + answer);
+                            }
+                            else
+                            {
+                                Console.WriteLine();
+                                Console.WriteLine("     Incorrect Command");
+                            }
+                            Console.WriteLine();
+                        }
                         else if (command == home | command == "truro")
                         {
                             Console.Clear();
@@ -326,6 +347,21 @@ namespace ConsoleOS
                 // the machine is not rebooted.
                 Console.ReadKey();
             }
+        }
+
+        /// <summary>
+        /// Shows an instruction and the editor's prompt, and reads the answer.
+        /// </summary>
+        static string ask(string instruction)
+        {
+            Console.WriteLine();
+            Console.ForegroundColor = ConsoleColor.Blue;
+            Console.WriteLine("     " + instruction);
+            Console.WriteLine();
+            Console.ForegroundColor = ConsoleColor.Red;
+            Console.Write("         > ");
+            Console.ForegroundColor = ConsoleColor.Green;
+            return Console.ReadLine();
         }
     }
 }
