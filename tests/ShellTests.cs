@@ -4,6 +4,16 @@ namespace ConsoleOS.Tests
 {
     public class ShellTests
     {
+        /// <summary>Writes a line into a slot through the editor's "new" or "open".</summary>
+        static void Save(Terminal terminal, string way, string slot, string line)
+        {
+            terminal.Command("edit");
+            terminal.Answer("> ", way);
+            terminal.Answer("> ", slot);
+            terminal.Answer("save changes.", line);
+            terminal.Expect("File Saved.");
+        }
+
         [Fact]
         public void SignInTakesOnlyRootWithToor()
         {
@@ -67,11 +77,7 @@ namespace ConsoleOS.Tests
         {
             using var terminal = new Terminal();
             terminal.SignIn();
-            terminal.Command("edit");
-            terminal.Answer("> ", "open");
-            terminal.Answer("> ", "1");
-            terminal.Answer("save changes.", "kept until reboot");
-            terminal.Expect("File Saved.");
+            Save(terminal, "open", "1", "kept until reboot");
             terminal.Command("reboot");
             terminal.Answer("> ", "no");
             terminal.Command("reboot");
@@ -88,16 +94,8 @@ namespace ConsoleOS.Tests
         {
             using var terminal = new Terminal();
             terminal.SignIn();
-            terminal.Command("edit");
-            terminal.Answer("> ", "open");
-            terminal.Answer("> ", "1");
-            terminal.Answer("save changes.", "first line");
-            terminal.Expect("File Saved.");
-            terminal.Command("edit");
-            terminal.Answer("> ", "open");
-            terminal.Answer("> ", "slot two");
-            terminal.Answer("save changes.", "second line");
-            terminal.Expect("File Saved.");
+            Save(terminal, "open", "1", "first line");
+            Save(terminal, "open", "slot two", "second line");
             terminal.Command("edit");
             terminal.Answer("> ", "open");
             terminal.Expect("Slot One:     first line");
@@ -115,11 +113,7 @@ namespace ConsoleOS.Tests
         {
             using var terminal = new Terminal();
             terminal.SignIn();
-            terminal.Command("edit");
-            terminal.Answer("> ", "new");
-            terminal.Answer("> ", "2");
-            terminal.Answer("save changes.", "a new file");
-            terminal.Expect("File Saved.");
+            Save(terminal, "new", "2", "a new file");
             terminal.Command("edit");
             terminal.Answer("> ", "open");
             terminal.Expect("Slot Two:     a new file");
