@@ -233,11 +233,12 @@ namespace ConsoleOS
                                         Console.WriteLine("     File loaded into memory, Press enter to save changes.");
                                         Console.WriteLine();
                                         Console.ForegroundColor = ConsoleColor.Green;
-                                        // The old text is only printed before the cursor. The line
-                                        // typed next replaces the slot entirely, so pressing enter
-                                        // alone leaves the slot empty.
+                                        // The old text is printed before the cursor. The line typed
+                                        // next replaces the slot; pressing enter alone keeps an
+                                        // opened slot's text.
                                         Console.Write("     " + (type == "new" ? "" : text_slot1) + " ");
-                                        text_slot1 = Console.ReadLine();
+                                        string edited = Console.ReadLine();
+                                        if (edited != "" | type == "new") text_slot1 = edited;
                                         Console.ForegroundColor = ConsoleColor.Blue;
                                         Console.WriteLine();
                                         Console.WriteLine("     File Saved.");
@@ -251,7 +252,8 @@ namespace ConsoleOS
                                         Console.WriteLine();
                                         Console.ForegroundColor = ConsoleColor.Green;
                                         Console.Write("     " + (type == "new" ? "" : text_slot2) + " ");
-                                        text_slot2 = Console.ReadLine();
+                                        string edited = Console.ReadLine();
+                                        if (edited != "" | type == "new") text_slot2 = edited;
                                         Console.ForegroundColor = ConsoleColor.Blue;
                                         Console.WriteLine();
                                         Console.WriteLine("     File Saved.");

@@ -96,6 +96,7 @@ namespace ConsoleOS.Tests
             terminal.SignIn();
             Save(terminal, "open", "1", "first line");
             Save(terminal, "open", "slot two", "second line");
+            Save(terminal, "open", "one", "");
             terminal.Command("edit");
             terminal.Answer("> ", "open");
             terminal.Expect("Slot One:     first line");
