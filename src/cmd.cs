@@ -174,11 +174,11 @@ namespace ConsoleOS
                             Console.ForegroundColor = ConsoleColor.Red;
                             Console.Write("     > ");
                             Console.ForegroundColor = ConsoleColor.Green;
-                            string Restart = Console.ReadLine();
+                            string reboot_answer = Console.ReadLine();
                             // A confirmed reboot falls through to break, which leaves the prompt
                             // loop and then the outer loop. Main then returns, and Kernel.Run
                             // shows the login again.
-                            if (Restart == "y" | Restart == "Y" | Restart == "yes" | Restart == "Yes" | Restart == "YES")
+                            if (reboot_answer == "y" | reboot_answer == "Y" | reboot_answer == "yes" | reboot_answer == "Yes" | reboot_answer == "YES")
                             {
                                 
                             }
@@ -223,11 +223,11 @@ namespace ConsoleOS
                                     Console.ForegroundColor = ConsoleColor.Red;
                                     Console.Write("         > ");
                                     Console.ForegroundColor = ConsoleColor.Green;
-                                    string type2 = Console.ReadLine();
+                                    string slot = Console.ReadLine();
                                     Console.WriteLine();
                                     // Accepted spellings are listed one by one; "Slot 1" or "ONE"
                                     // fall to "Incorrect Command".
-                                    if (type2 == "1" | type2 == "One" | type2 == "one" | type2 == "Slot One" | type2 == "slot one" | type2 == "slot 1")
+                                    if (slot == "1" | slot == "One" | slot == "one" | slot == "Slot One" | slot == "slot one" | slot == "slot 1")
                                     {
                                         Console.ForegroundColor = ConsoleColor.Blue;
                                         Console.WriteLine("     File loaded into memory, Press enter to save changes.");
@@ -245,7 +245,7 @@ namespace ConsoleOS
                                         Console.WriteLine();
                                         goto prompt;
                                     }
-                                    else if (type2 == "2" | type2 == "Two" | type2 == "two" | type2 == "Slot Two" | type2 == "slot two" | type2 == "slot 2")
+                                    else if (slot == "2" | slot == "Two" | slot == "two" | slot == "Slot Two" | slot == "slot two" | slot == "slot 2")
                                     {
                                         Console.ForegroundColor = ConsoleColor.Blue;
                                         Console.WriteLine("     File loaded into memory, Press enter to save changes.");
