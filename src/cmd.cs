@@ -128,8 +128,7 @@ namespace ConsoleOS
                             {
                                 // This starts a new Kernel on top of the current stack instead of
                                 // returning. The break below runs only if Start returns.
-                                Kernel login = new Kernel();
-                                login.Start();
+                                new Kernel().Start();
                             }
                             else
                             {

@@ -1,6 +1,5 @@
 using System;
 using Cosmos.System;
-using ConsoleOS;
 
 namespace ConsoleOS
 {
@@ -71,8 +70,7 @@ namespace ConsoleOS
             if (password_entered == password)
             {
                 // The shell runs on this call stack; Run continues only after cmd.Main returns.
-                cmd command = new cmd();
-                command.Main();
+                new cmd().Main();
             }
             else
             {
